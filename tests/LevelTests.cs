@@ -38,6 +38,23 @@ public class LevelTests
     }
 
     [Fact]
+    public void ChangingLevelGoesThroughTheLoadingScene()
+    {
+        GameObject level = null;
+        Engine.scenes.Add(() => level = Host.Add<BasicCodes>().gameObject);
+        Engine.scenes.Add(() => Host.Add<LoadingLevel>());
+        Engine.scenes.Add(() => level = new GameObject("Level 2"));
+        SceneManager.LoadScene(0);
+        Engine.Frame();
+        level.GetComponent<BasicCodes>().LoadThatLevel(2);
+        Engine.Frame();
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+        Host.Frames(2);
+        Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+        Assert.True(level);
+    }
+
+    [Fact]
     public void LinksOpenTheStudiosPages()
     {
         TextWriter console = System.Console.Out;
