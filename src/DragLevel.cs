@@ -311,7 +311,7 @@ public class DragLevel : MonoBehaviour {
 	{
 		objeto.transform.parent.GetChild(0).GetComponent<Rigidbody2D>().freezeRotation = true;
 		objeto.transform.parent.GetChild(0).GetComponent<Rigidbody2D>().gravityScale = 2.0f;
-		objeto.transform.parent.GetChild(0).GetComponent<Transform> ().rotation = new Quaternion (0, 0, 0, 0);
+		objeto.transform.parent.GetChild(0).GetComponent<Transform> ().rotation = Quaternion.identity;
 	}
 
 	public void DroneNoTouch()

@@ -175,6 +175,7 @@ public class DragLevelTests
         Assert.True(body.freezeRotation);
         Assert.Equal(2, body.gravityScale);
         Assert.Equal(0, drone.transform.rotation.z);
+        Assert.Equal(1, drone.transform.rotation.w);
         level.DroneNoTouch();
         Assert.False(body.freezeRotation);
         Assert.Equal(9.81f, body.gravityScale);
