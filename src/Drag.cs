@@ -29,7 +29,7 @@ public class Drag : MonoBehaviour
     void Update()
     {
 		foreach (Touch touch in Input.touches) {
-			if (touch.phase != TouchPhase.Ended) {
+			if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled) {
 				Vector3 pos = this.GetComponent<Camera>().ScreenToWorldPoint (touch.position);
 				if (pos.x < screenPos.x) {
 					springJointTouch [touch.fingerId].transform.position = pos;
@@ -51,7 +51,7 @@ public class Drag : MonoBehaviour
 					}
 				}
 			}
-			if (touch.phase == TouchPhase.Ended) {
+			if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) {
 				if (springJointTouch [touch.fingerId]) {
 					springJointTouch [touch.fingerId].connectedBody = null;
 				}

@@ -284,6 +284,9 @@ public class LevelTests
         Assert.Same(body, joint.connectedBody);
         Touch(-19, 1, TouchPhase.Ended);
         Assert.Null(joint.connectedBody);
+        Touch(-19, 1, TouchPhase.Began);
+        Touch(-19, 1, TouchPhase.Canceled);
+        Assert.Null(joint.connectedBody);
     }
 
     static void Touch(float x, float y, TouchPhase phase)
