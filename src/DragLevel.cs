@@ -29,7 +29,6 @@ public class DragLevel : MonoBehaviour {
     public EMOpenCloseMotion shotdozeMenu;
     public EMOpenCloseMotion rocketMenu;
     public EMOpenCloseMotion droneMenu;
-    private static Dictionary<string, int> co;
 
     void Start()
     {
