@@ -237,37 +237,37 @@ public class DragLevel : MonoBehaviour {
     /// </summary>
     public void ShootGun(GameObject bullet)
     {
-		if (objeto.transform.parent.transform.localScale.x == -1)
+		if (objeto.transform.parent.localScale.x == -1)
         {
-            Instantiate(bullet, new Vector3(objeto.transform.transform.GetChild(0).position.x, objeto.transform.transform.GetChild(0).position.y, 0), objeto.transform.rotation);
+            Instantiate(bullet, new Vector3(objeto.transform.GetChild(0).position.x, objeto.transform.GetChild(0).position.y, 0), objeto.transform.rotation);
         }
     }
 
 	public void ShootGun2(GameObject bullet)
     {
-		if (objeto.transform.parent.transform.localScale.x == 1)
+		if (objeto.transform.parent.localScale.x == 1)
         {
-			Instantiate(bullet, new Vector3(objeto.transform.transform.GetChild(0).position.x, objeto.transform.transform.GetChild(0).position.y, 0), objeto.transform.rotation);
+			Instantiate(bullet, new Vector3(objeto.transform.GetChild(0).position.x, objeto.transform.GetChild(0).position.y, 0), objeto.transform.rotation);
         }
     }
 
     public void Bazzuca(GameObject bullet)
     {
-		if (objeto.transform.parent.transform.localScale.x == -1)
+		if (objeto.transform.parent.localScale.x == -1)
         {
             objeto.transform.parent.tag = "Untagged";
-            Instantiate(bullet, new Vector3(objeto.transform.transform.GetChild(0).position.x, objeto.transform.transform.GetChild(0).position.y, 0), objeto.transform.rotation);
-            Destroy(objeto.transform.transform.GetChild(0).gameObject);
+            Instantiate(bullet, new Vector3(objeto.transform.GetChild(0).position.x, objeto.transform.GetChild(0).position.y, 0), objeto.transform.rotation);
+            Destroy(objeto.transform.GetChild(0).gameObject);
         }
     }
 
 	public void Bazzuca2(GameObject bullet)
     {
-		if (objeto.transform.parent.transform.localScale.x == 1)
+		if (objeto.transform.parent.localScale.x == 1)
         {
             objeto.transform.parent.tag = "Untagged";
-            Instantiate(bullet, new Vector3(objeto.transform.transform.GetChild(0).position.x, objeto.transform.transform.GetChild(0).position.y, 0), objeto.transform.rotation);
-            Destroy(objeto.transform.transform.GetChild(0).gameObject);
+            Instantiate(bullet, new Vector3(objeto.transform.GetChild(0).position.x, objeto.transform.GetChild(0).position.y, 0), objeto.transform.rotation);
+            Destroy(objeto.transform.GetChild(0).gameObject);
         }
     }
 
@@ -310,7 +310,7 @@ public class DragLevel : MonoBehaviour {
 	{
 		objeto.transform.parent.GetChild(0).GetComponent<Rigidbody2D>().freezeRotation = true;
 		objeto.transform.parent.GetChild(0).GetComponent<Rigidbody2D>().gravityScale = 2.0f;
-		objeto.transform.parent.GetChild(0).GetComponent<Transform> ().rotation = Quaternion.identity;
+		objeto.transform.parent.GetChild(0).rotation = Quaternion.identity;
 	}
 
 	public void DroneNoTouch()
